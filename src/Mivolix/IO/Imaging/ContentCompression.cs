@@ -1,0 +1,9 @@
+namespace Mivolix.IO.Imaging
+{
+	public enum ContentCompression
+	{
+		Jpeg,
+		CCITTG4,
+		Jpeg2000,
+	}
+}

@@ -1,0 +1,178 @@
+using System;
+using System.IO;
+
+namespace Mivolix.IO.Imaging
+{
+	internal class TiffFileImpl
+	{
+		private byte[] intelByteOrder = new byte[2] {0x49, 0x49};
+		private byte[] motorolaByteOrder = new byte[2] {0x4D, 0x4D};
+
+		// Image File Directory
+		private const short IFD_ImageWidth = 256;
+		private const short IFD_ImageLength = 257;
+		private const short IFD_BitsPerSample = 258;
+		private const short IFD_Compression = 259;
+		private const short IFD_PhotometricInterpretation = 262;
+		private const short IFD_StripOffsets = 273;
+		private const short IFD_RowsPerStrip = 278;
+		private const short IFD_StripByteCounts = 279;
+		private const short IFD_XResolusion = 282;
+		private const short IFD_YResolusion = 283;
+		private const short IFD_PlanarConfiguration = 284;
+		private const short IFD_ResolutionUnit = 296;
+		private const short IFD_SamplesPerPixel = 277;
+
+		public short IFD_TypeShort = 3;
+		public short IFD_TypeLong = 4;
+		public short IFD_TypeRational = 5;
+
+		private const int	PlanarPixel		= 1;
+		private const int	PlanarPlane		= 2;
+
+		public const int PHOTOMETRIC_MINISWHITE		= 0;
+		public const int	PHOTOMETRIC_MINISBLACK	= 1;
+
+		public void Open(string fileName)
+		{
+			byte[] buffer = new byte[1024];
+			using(FileStream fs = new FileStream(fileName, FileMode.Open))
+			{
+				// Tiff-Header Reading
+				fs.Read(buffer, 0, 2);
+				fs.Read(buffer, 0, 2);
+				fs.Read(buffer, 0, 4);
+				int ifd = BitConverter.ToInt32(buffer, 0);
+
+				// Directory Entry Counts
+				fs.Seek(ifd, SeekOrigin.Begin);
+				fs.Read(buffer, 0, 2);
+				Int16 nCount = BitConverter.ToInt16(buffer, 0);
+
+				// Directory Reading
+				for(int cnt = 0; cnt < nCount; ++cnt)
+				{
+					fs.Read(buffer, 0, 2);
+					Int16 sTag = BitConverter.ToInt16(buffer, 0);
+
+					fs.Read(buffer, 0, 2);
+					Int16 sType = BitConverter.ToInt16(buffer, 0);
+
+					fs.Read(buffer, 0, 4);
+					Int32 dwOrg = BitConverter.ToInt32(buffer, 0);
+					
+					fs.Read(buffer, 0, 4);
+					Int32 dwValue = BitConverter.ToInt32(buffer, 0);
+				}
+
+				// Next IFD Offset
+				fs.Read(buffer, 0, 4);
+				Int32 nextIfd = BitConverter.ToInt32(buffer, 0);
+				long position = fs.Position;
+			}
+		}
+
+		public int ImageWidth {get; set;}
+		public int ImageHeight {get; set;}
+		public int BitsPerSample{get; set;}
+		public int Compression{get; set;}
+		public Int16 PhotometricInterpretation{get; set;}
+		public int SamplesPerPixel{get; set;}
+		public int XResolusion{get; set;}
+		public int YResolusion{get; set;}
+
+		public void WriteStream( Stream outStream, byte[] rawStripData ) {
+
+			BinaryWriter writer = new BinaryWriter( outStream );
+
+			outStream.Write( intelByteOrder, 0, 2 );
+			writer.Write( (Int16)42 );// TiffのIdentify Number
+			writer.Write( 8 + rawStripData.Length );
+			outStream.Write( rawStripData, 0, rawStripData.Length );
+
+			// Directory Entry Counts
+			writer.Write( (ushort)11 );
+
+			// Image Width
+			writer.Write( (Int16)256 );// Tag IFD_ImageWidth = 256
+			writer.Write( (Int16)IFD_TypeShort );
+			writer.Write( 1 );// Count
+			writer.Write( this.ImageWidth );
+
+			// Image Height
+			writer.Write( (Int16)257 );// TAG IFD_ImageLength = 257
+			writer.Write( (Int16)IFD_TypeShort );// TYPE Short
+			writer.Write( 1 );// Count
+			writer.Write( this.ImageHeight );
+
+			// BitsPerSample
+			writer.Write( (Int16)258 );
+			writer.Write( (Int16)IFD_TypeShort );// TYPE Short
+			writer.Write( 1 );// Count
+			writer.Write( this.BitsPerSample );
+
+			// Compression
+			writer.Write( (Int16)259 );
+			writer.Write( (Int16)IFD_TypeShort );
+			writer.Write( 1 );
+			writer.Write( this.Compression );
+
+			// PhotometricInterpretation
+			writer.Write( (Int16)262 );
+			writer.Write( (Int16)IFD_TypeShort );
+			writer.Write( 1 );
+			writer.Write( (int) this.PhotometricInterpretation );
+
+			// StripOffsets [TIFF IFD_StripOffsets]=pointer of pixelData
+			writer.Write( (Int16)273 );
+			writer.Write( (Int16)IFD_TypeLong );
+			writer.Write( 1 );
+			writer.Write( 0x08 );
+
+			// SamplesPerPixel
+			writer.Write( (Int16)277 );
+			writer.Write( (Int16)IFD_TypeShort );
+			writer.Write( 1 );
+			writer.Write( this.SamplesPerPixel );
+
+			// RowsPerStrip
+			writer.Write( (Int16)278 );
+			writer.Write( (Int16)IFD_TypeShort );// Type Short = 3
+			writer.Write( 1 );// Count
+			writer.Write( this.ImageHeight );
+
+			// StripByteCount
+			writer.Write( (Int16)279 );
+			writer.Write( (Int16)IFD_TypeLong );
+			writer.Write( 1 );
+			writer.Write( (Int32)rawStripData.Length );
+
+			// X-Resolution
+			writer.Write( (Int16)282 );
+			writer.Write( (Int16)IFD_TypeRational );
+			writer.Write( 1 );
+			long current = outStream.Position;
+
+			writer.Write( (int)outStream.Position + 20 );
+
+			// Y-Resolution
+			writer.Write( (Int16)283 );
+			writer.Write( (Int16)IFD_TypeRational );
+			writer.Write( 1 );
+			writer.Write( (int)outStream.Position + 16 );
+			writer.Write( 0 );
+
+			writer.Write( (Int32)this.XResolusion );
+			writer.Write( (Int32)1 );
+			writer.Write( (Int32)this.YResolusion );
+			writer.Write( (Int32)1 );
+		}
+
+		public void WriteFile( string fileName, byte[] stripData ) {
+			using(FileStream fs = new FileStream(fileName, FileMode.Create)){
+
+				WriteStream(fs, stripData);
+			}
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace Mivolix.DocumentCaptureCore.ImagingCore
+{
+	public enum DcPixelFormats
+	{
+		Gray8,
+		Bgr24,
+	}
+}

@@ -63,6 +63,43 @@ namespace Mivolix.IO.Imaging
 					
 					fs.Read(buffer, 0, 4);
 					Int32 dwValue = BitConverter.ToInt32(buffer, 0);
+
+					if (sTag == IFD_XResolusion || sTag == IFD_YResolusion)
+					{
+						long nextEntry = fs.Position;
+						fs.Seek(dwValue, SeekOrigin.Begin);
+						fs.Read(buffer, 0, 8);
+						dwValue = BitConverter.ToInt32(buffer, 0) / BitConverter.ToInt32(buffer, 4);
+						fs.Seek(nextEntry, SeekOrigin.Begin);
+					}
+
+					switch (sTag)
+					{
+						case IFD_ImageWidth:
+							ImageWidth = dwValue;
+							break;
+						case IFD_ImageLength:
+							ImageHeight = dwValue;
+							break;
+						case IFD_BitsPerSample:
+							BitsPerSample = dwValue;
+							break;
+						case IFD_Compression:
+							Compression = dwValue;
+							break;
+						case IFD_PhotometricInterpretation:
+							PhotometricInterpretation = (Int16)dwValue;
+							break;
+						case IFD_SamplesPerPixel:
+							SamplesPerPixel = dwValue;
+							break;
+						case IFD_XResolusion:
+							XResolusion = dwValue;
+							break;
+						case IFD_YResolusion:
+							YResolusion = dwValue;
+							break;
+					}
 				}
 
 				// Next IFD Offset

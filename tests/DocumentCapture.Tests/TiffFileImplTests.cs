@@ -32,6 +32,29 @@ namespace DocumentCapture.Tests
 			Assert.Equal(100, tiff.YResolusion);
 		}
 
+		[Theory]
+		[InlineData(3, 38)]// 8, 8, 8 at offset 38
+		[InlineData(2, 0x00080008)]// 8, 8 in the value field
+		public void OpenReadsTheFirstOfSeveralBitsPerSample(int count, int valueField)
+		{
+			var stream = new MemoryStream();
+			var writer = new BinaryWriter(stream);
+			writer.Write(new byte[] { 0x49, 0x49, 42, 0, 8, 0, 0, 0 });
+			writer.Write((short)2);
+			writer.Write((short)258); writer.Write((short)3); writer.Write(count); writer.Write(valueField);
+			writer.Write((short)277); writer.Write((short)3); writer.Write(1); writer.Write(count);
+			writer.Write(0);
+			writer.Write((short)8); writer.Write((short)8); writer.Write((short)8);
+			var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".tif");
+			File.WriteAllBytes(path, stream.ToArray());
+
+			var tiff = new TiffFileImpl();
+			tiff.Open(path);
+
+			Assert.Equal(8, tiff.BitsPerSample);
+			Assert.Equal(count, tiff.SamplesPerPixel);
+		}
+
 		[Fact]
 		public void WriteStreamLaysOutHeaderStripAndDirectory()
 		{

@@ -36,7 +36,7 @@ namespace Mivolix.IO.Imaging
 		public void Open(string fileName)
 		{
 			byte[] buffer = new byte[1024];
-			using(FileStream fs = new FileStream(fileName, FileMode.Open))
+			using(FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read))
 			{
 				// Tiff-Header Reading
 				fs.Read(buffer, 0, 2);
@@ -72,6 +72,13 @@ namespace Mivolix.IO.Imaging
 						dwValue = BitConverter.ToInt32(buffer, 0) / BitConverter.ToInt32(buffer, 4);
 						fs.Seek(nextEntry, SeekOrigin.Begin);
 					}
+					else if (sTag == IFD_BitsPerSample && dwOrg > 2)
+					{
+						long nextEntry = fs.Position;
+						fs.Seek(dwValue, SeekOrigin.Begin);
+						fs.Read(buffer, 0, 2);
+						fs.Seek(nextEntry, SeekOrigin.Begin);
+					}
 
 					switch (sTag)
 					{
@@ -82,7 +89,7 @@ namespace Mivolix.IO.Imaging
 							ImageHeight = dwValue;
 							break;
 						case IFD_BitsPerSample:
-							BitsPerSample = dwValue;
+							BitsPerSample = BitConverter.ToInt16(buffer, 0);// first sample's, in the value field or at its offset
 							break;
 						case IFD_Compression:
 							Compression = dwValue;

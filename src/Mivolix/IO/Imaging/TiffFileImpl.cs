@@ -138,78 +138,76 @@ namespace Mivolix.IO.Imaging
 			writer.Write( (ushort)11 );
 
 			// Image Width
-			writer.Write( (Int16)256 );// Tag IFD_ImageWidth = 256
-			writer.Write( (Int16)IFD_TypeShort );
+			writer.Write( IFD_ImageWidth );// Tag IFD_ImageWidth = 256
+			writer.Write( IFD_TypeShort );
 			writer.Write( 1 );// Count
 			writer.Write( this.ImageWidth );
 
 			// Image Height
-			writer.Write( (Int16)257 );// TAG IFD_ImageLength = 257
-			writer.Write( (Int16)IFD_TypeShort );// TYPE Short
+			writer.Write( IFD_ImageLength );// TAG IFD_ImageLength = 257
+			writer.Write( IFD_TypeShort );// TYPE Short
 			writer.Write( 1 );// Count
 			writer.Write( this.ImageHeight );
 
 			// BitsPerSample
-			writer.Write( (Int16)258 );
-			writer.Write( (Int16)IFD_TypeShort );// TYPE Short
+			writer.Write( IFD_BitsPerSample );
+			writer.Write( IFD_TypeShort );// TYPE Short
 			writer.Write( 1 );// Count
 			writer.Write( this.BitsPerSample );
 
 			// Compression
-			writer.Write( (Int16)259 );
-			writer.Write( (Int16)IFD_TypeShort );
+			writer.Write( IFD_Compression );
+			writer.Write( IFD_TypeShort );
 			writer.Write( 1 );
 			writer.Write( this.Compression );
 
 			// PhotometricInterpretation
-			writer.Write( (Int16)262 );
-			writer.Write( (Int16)IFD_TypeShort );
+			writer.Write( IFD_PhotometricInterpretation );
+			writer.Write( IFD_TypeShort );
 			writer.Write( 1 );
 			writer.Write( (int) this.PhotometricInterpretation );
 
 			// StripOffsets [TIFF IFD_StripOffsets]=pointer of pixelData
-			writer.Write( (Int16)273 );
-			writer.Write( (Int16)IFD_TypeLong );
+			writer.Write( IFD_StripOffsets );
+			writer.Write( IFD_TypeLong );
 			writer.Write( 1 );
 			writer.Write( 0x08 );
 
 			// SamplesPerPixel
-			writer.Write( (Int16)277 );
-			writer.Write( (Int16)IFD_TypeShort );
+			writer.Write( IFD_SamplesPerPixel );
+			writer.Write( IFD_TypeShort );
 			writer.Write( 1 );
 			writer.Write( this.SamplesPerPixel );
 
 			// RowsPerStrip
-			writer.Write( (Int16)278 );
-			writer.Write( (Int16)IFD_TypeShort );// Type Short = 3
+			writer.Write( IFD_RowsPerStrip );
+			writer.Write( IFD_TypeShort );// Type Short = 3
 			writer.Write( 1 );// Count
 			writer.Write( this.ImageHeight );
 
 			// StripByteCount
-			writer.Write( (Int16)279 );
-			writer.Write( (Int16)IFD_TypeLong );
+			writer.Write( IFD_StripByteCounts );
+			writer.Write( IFD_TypeLong );
 			writer.Write( 1 );
-			writer.Write( (Int32)rawStripData.Length );
+			writer.Write( rawStripData.Length );
 
 			// X-Resolution
-			writer.Write( (Int16)282 );
-			writer.Write( (Int16)IFD_TypeRational );
+			writer.Write( IFD_XResolusion );
+			writer.Write( IFD_TypeRational );
 			writer.Write( 1 );
-			long current = outStream.Position;
-
 			writer.Write( (int)outStream.Position + 20 );
 
 			// Y-Resolution
-			writer.Write( (Int16)283 );
-			writer.Write( (Int16)IFD_TypeRational );
+			writer.Write( IFD_YResolusion );
+			writer.Write( IFD_TypeRational );
 			writer.Write( 1 );
 			writer.Write( (int)outStream.Position + 16 );
 			writer.Write( 0 );
 
-			writer.Write( (Int32)this.XResolusion );
-			writer.Write( (Int32)1 );
-			writer.Write( (Int32)this.YResolusion );
-			writer.Write( (Int32)1 );
+			writer.Write( this.XResolusion );
+			writer.Write( 1 );
+			writer.Write( this.YResolusion );
+			writer.Write( 1 );
 		}
 
 		public void WriteFile( string fileName, byte[] stripData ) {

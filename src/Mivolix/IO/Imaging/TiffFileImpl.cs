@@ -59,7 +59,7 @@ namespace Mivolix.IO.Imaging
 					Int16 sType = BitConverter.ToInt16(buffer, 0);
 
 					fs.Read(buffer, 0, 4);
-					Int32 dwOrg = BitConverter.ToInt32(buffer, 0);
+					Int32 dwCount = BitConverter.ToInt32(buffer, 0);
 					
 					fs.Read(buffer, 0, 4);
 					Int32 dwValue = BitConverter.ToInt32(buffer, 0);
@@ -72,7 +72,7 @@ namespace Mivolix.IO.Imaging
 						dwValue = BitConverter.ToInt32(buffer, 0) / BitConverter.ToInt32(buffer, 4);
 						fs.Seek(nextEntry, SeekOrigin.Begin);
 					}
-					else if (sTag == IFD_BitsPerSample && dwOrg > 2)
+					else if (sTag == IFD_BitsPerSample && dwCount > 2)
 					{
 						long nextEntry = fs.Position;
 						fs.Seek(dwValue, SeekOrigin.Begin);
@@ -112,7 +112,6 @@ namespace Mivolix.IO.Imaging
 				// Next IFD Offset
 				fs.Read(buffer, 0, 4);
 				Int32 nextIfd = BitConverter.ToInt32(buffer, 0);
-				long position = fs.Position;
 			}
 		}
 

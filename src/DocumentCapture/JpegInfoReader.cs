@@ -132,13 +132,13 @@ namespace DocumentCapture
 			const int INCH = 1;
 			const int CENTI = 2;
 
-			int resoute = fs.ReadByte();
-			if (resoute == INCH)
+			int resolutionUnit = fs.ReadByte();
+			if (resolutionUnit == INCH)
 			{
 				HorizontalResolution = ReadUShort(fs);
 				VerticalResolution = ReadUShort(fs);
 			}
-			else if (resoute == CENTI)
+			else if (resolutionUnit == CENTI)
 			{
 				HorizontalResolution = (int)Math.Round(ReadUShort(fs) * 2.54);
 				VerticalResolution = (int)Math.Round(ReadUShort(fs) * 2.54);

@@ -68,9 +68,9 @@ namespace Mivolix.IO.Imaging.PdfDecodeUtil
 					case '\0':
 					case '\t':
 					case '\n':
-					case '\x000C':
+					case '\f':
 					case '\r':
-					case (char)0x20:
+					case ' ':
 					case '%':
 					case ')':
 					case '>':

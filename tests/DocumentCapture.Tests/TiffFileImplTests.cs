@@ -10,7 +10,7 @@ namespace DocumentCapture.Tests
 		private static TiffFileImpl Tiff()
 		{
 			return new TiffFileImpl { ImageWidth = 8, ImageHeight = 2, BitsPerSample = 1, Compression = 1,
-				PhotometricInterpretation = TiffFileImpl.PHOTOMETRIC_MINISBLACK, SamplesPerPixel = 1, XResolusion = 200, YResolusion = 100 };
+				PhotometricInterpretation = TiffFileImpl.PHOTOMETRIC_MINISBLACK, SamplesPerPixel = 1, XResolution = 200, YResolution = 100 };
 		}
 
 		[Fact]
@@ -28,8 +28,8 @@ namespace DocumentCapture.Tests
 			Assert.Equal(1, tiff.Compression);
 			Assert.Equal(TiffFileImpl.PHOTOMETRIC_MINISBLACK, tiff.PhotometricInterpretation);
 			Assert.Equal(1, tiff.SamplesPerPixel);
-			Assert.Equal(200, tiff.XResolusion);
-			Assert.Equal(100, tiff.YResolusion);
+			Assert.Equal(200, tiff.XResolution);
+			Assert.Equal(100, tiff.YResolution);
 		}
 
 		[Theory]

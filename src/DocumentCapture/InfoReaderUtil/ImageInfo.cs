@@ -6,12 +6,12 @@ namespace DocumentCapture.InfoReaderUtil
 	{
 		public ImageInfo(
 			DcSize size,
-			float horizontalResoltion,
+			float horizontalResolution,
 			float verticalResolution,
             DcPixelFormats pixelFormat )
 		{
 			Size = size;
-			HorizontalResolution = horizontalResoltion;
+			HorizontalResolution = horizontalResolution;
 			VerticalResolution = verticalResolution;
 			PixelFormat = pixelFormat;
 		}

@@ -17,8 +17,8 @@ namespace Mivolix.IO.Imaging
 		private const short IFD_StripOffsets = 273;
 		private const short IFD_RowsPerStrip = 278;
 		private const short IFD_StripByteCounts = 279;
-		private const short IFD_XResolusion = 282;
-		private const short IFD_YResolusion = 283;
+		private const short IFD_XResolution = 282;
+		private const short IFD_YResolution = 283;
 		private const short IFD_PlanarConfiguration = 284;
 		private const short IFD_ResolutionUnit = 296;
 		private const short IFD_SamplesPerPixel = 277;
@@ -64,7 +64,7 @@ namespace Mivolix.IO.Imaging
 					fs.Read(buffer, 0, 4);
 					Int32 dwValue = BitConverter.ToInt32(buffer, 0);
 
-					if (sTag == IFD_XResolusion || sTag == IFD_YResolusion)
+					if (sTag == IFD_XResolution || sTag == IFD_YResolution)
 					{
 						long nextEntry = fs.Position;
 						fs.Seek(dwValue, SeekOrigin.Begin);
@@ -100,11 +100,11 @@ namespace Mivolix.IO.Imaging
 						case IFD_SamplesPerPixel:
 							SamplesPerPixel = dwValue;
 							break;
-						case IFD_XResolusion:
-							XResolusion = dwValue;
+						case IFD_XResolution:
+							XResolution = dwValue;
 							break;
-						case IFD_YResolusion:
-							YResolusion = dwValue;
+						case IFD_YResolution:
+							YResolution = dwValue;
 							break;
 					}
 				}
@@ -121,8 +121,8 @@ namespace Mivolix.IO.Imaging
 		public int Compression{get; set;}
 		public Int16 PhotometricInterpretation{get; set;}
 		public int SamplesPerPixel{get; set;}
-		public int XResolusion{get; set;}
-		public int YResolusion{get; set;}
+		public int XResolution{get; set;}
+		public int YResolution{get; set;}
 
 		public void WriteStream( Stream outStream, byte[] rawStripData ) {
 
@@ -191,21 +191,21 @@ namespace Mivolix.IO.Imaging
 			writer.Write( rawStripData.Length );
 
 			// X-Resolution
-			writer.Write( IFD_XResolusion );
+			writer.Write( IFD_XResolution );
 			writer.Write( IFD_TypeRational );
 			writer.Write( 1 );
 			writer.Write( (int)outStream.Position + 20 );
 
 			// Y-Resolution
-			writer.Write( IFD_YResolusion );
+			writer.Write( IFD_YResolution );
 			writer.Write( IFD_TypeRational );
 			writer.Write( 1 );
 			writer.Write( (int)outStream.Position + 16 );
 			writer.Write( 0 );
 
-			writer.Write( this.XResolusion );
+			writer.Write( this.XResolution );
 			writer.Write( 1 );
-			writer.Write( this.YResolusion );
+			writer.Write( this.YResolution );
 			writer.Write( 1 );
 		}
 
